@@ -97,7 +97,7 @@ public class UIScript : MonoBehaviour {
         if(isGameWon)
         {
             // Winning level 9 of the Easy pack shows the unlock message instead of TEST PASSED.
-            if (mainScript.currentLevel == 9 && mainScript.currentPack == LevelPack.Easy)
+            if (mainScript.currentLevel == 9 && mainScript.currentPack == GameScript.eLvlPack.eAPack)
             {
                 TestPassMessage.ShowMessage("TRICKY PACK UNLOCKED");
             }
