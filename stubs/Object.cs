@@ -52,7 +52,13 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return PlayerLoop.Active().SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+            return FindObjectsOfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>Those of active objects, in the order that the objects were made.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return PlayerLoop.Active().SelectMany(o => o.components).OfType<T>().ToArray();
         }
     }
 
