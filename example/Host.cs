@@ -29,17 +29,21 @@ public static class Host
             PlayerLoop.Step(Frame);
     }
 
-    /// <summary>Taps an active object's button or toggle, as a player would, then runs a frame.</summary>
+    /// <summary>Taps an active object's button or toggle, as a player would, in a frame.</summary>
     public static bool Click(string name)
     {
-        Selectable control = GameObject.Find(name)?.GetComponent<Selectable>();
-        if (control == null || !control.interactable)
-            return false;
-        if (control is Toggle toggle)
-            toggle.isOn = !toggle.isOn;
-        control.onClick();
-        PlayerLoop.Step(Frame);
-        return true;
+        bool pressed = false;
+        PlayerLoop.Step(Frame, () =>
+        {
+            Selectable control = GameObject.Find(name)?.GetComponent<Selectable>();
+            if (control == null || !control.interactable)
+                return;
+            if (control is Toggle toggle)
+                toggle.isOn = !toggle.isOn;
+            control.onClick();
+            pressed = true;
+        });
+        return pressed;
     }
 
     /// <summary>Presses a key or named button for one frame, then releases it.</summary>
