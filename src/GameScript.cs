@@ -118,6 +118,8 @@ public class GameScript : MonoBehaviour
 	{
 		// Set for losses too; it stops the clock in Update after either outcome.
 		isLevelWon = true;
+		// Wins in a row, for the streak trophies that the UI gives below.
+		consecutiveWins = isGameWon ? consecutiveWins + 1 : 0;
 
 		if (isGameWon)
 		{

@@ -91,6 +91,24 @@ public class LevelTests : World
     }
 
     [Fact]
+    public void WinsInARowGiveDoubleThenHattrickAndAFailStartsTheCountAgain()
+    {
+        Play("ALV0");
+        string[] given = new[] { true, true, false, true, true, true }.Select(win =>
+        {
+            Host.Click(win ? "BtnCross" : "BtnRestart");
+            if (win)
+                Cross();
+            else
+                CrossLate();
+            string trophy = Text("AchievementMessage");
+            Host.Click(win ? "BtnEndRestart" : "BtnRestart");
+            return trophy;
+        }).ToArray();
+        Assert.Equal(new[] { "FIRST PASS", "DOUBLE CROSS", "FIRST FAIL", null, null, "HATTRICK CROSS" }, given);
+    }
+
+    [Fact]
     public void RestartNextLevelAndBackToMenu()
     {
         Play("ALV0");
