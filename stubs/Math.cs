@@ -176,7 +176,8 @@ namespace UnityEngine
             float u = Fade(fx), v = Fade(fy);
             float bottom = Lerp(Gradient(x0, y0, fx, fy), Gradient(x0 + 1, y0, fx - 1, fy), u);
             float top = Lerp(Gradient(x0, y0 + 1, fx, fy - 1), Gradient(x0 + 1, y0 + 1, fx - 1, fy - 1), u);
-            return Math.Clamp(Lerp(bottom, top, v) * 0.5f + 0.5f, 0, 1);
+            // Unit gradients reach about 0.71 either way.
+            return Math.Clamp(Lerp(bottom, top, v) * 0.7071f + 0.5f, 0, 1);
         }
 
         static float Fade(float t)
@@ -189,7 +190,9 @@ namespace UnityEngine
             int h = unchecked(cellX * 374761393 + cellY * 668265263);
             h = unchecked((h ^ (h >> 13)) * 1274126177);
             h ^= h >> 16;
-            return ((h & 1) == 0 ? dx : -dx) + ((h & 2) == 0 ? dy : -dy);
+            // A unit gradient at one of 256 angles, none along a diagonal.
+            double angle = ((h & 255) + 0.5) * Math.PI / 128;
+            return (float)(Math.Cos(angle) * dx + Math.Sin(angle) * dy);
         }
     }
 

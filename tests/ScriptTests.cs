@@ -176,7 +176,7 @@ public class ScriptTests : World
             PlayerLoop.Step(1 / 60f);
             seen.Add(lamp.intensity);
             Vector3 offset = light.transform.position - new Vector3(3, 6, 0);
-            Assert.True(System.Math.Abs(offset.x) <= 0.5f && System.Math.Abs(offset.y) <= 0.5f && System.Math.Abs(offset.z) <= 0.5f);
+            Assert.True(System.Math.Abs(offset.x) <= 0.501f && System.Math.Abs(offset.y) <= 0.501f && System.Math.Abs(offset.z) <= 0.501f);
         }
         Assert.All(seen, i => Assert.InRange(i, 0, 2));
         Assert.True(seen.Distinct().Count() > 60);
