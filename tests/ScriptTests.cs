@@ -116,7 +116,7 @@ public class ScriptTests : World
         PlayerLoop.Step(0.1f);
         Input.Press("Space");
         PlayerLoop.Step(0.1f);
-        Assert.Equal(new[] { "(-100.00, 0.00, 0.00)", "(0.00, 0.00, 100.00)", "(0.00, 100.00, 0.00)" }, body.forces.Select(f => f.ToString()));
+        Assert.Equal(new[] { new Vector3(-100, 0, 0), new Vector3(0, 0, 100), new Vector3(0, 100, 0) }, body.forces);
     }
 
     [Fact]
