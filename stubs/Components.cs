@@ -107,8 +107,7 @@ namespace UnityEngine
         /// <summary>The colliders of active objects whose position lies within the radius.</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return PlayerLoop.Active().SelectMany(o => o.components).OfType<Collider>()
-                .Where(c => (c.transform.position - position).sqrMagnitude <= radius * radius).ToArray();
+            return Object.FindObjectsOfType<Collider>().Where(c => (c.transform.position - position).sqrMagnitude <= radius * radius).ToArray();
         }
     }
 
