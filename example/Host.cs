@@ -25,7 +25,8 @@ public static class Host
 
     public static void Wait(float seconds)
     {
-        for (int i = 0; i < Mathf.Round(seconds / Frame); i++)
+        int frames = (int)Mathf.Round(seconds / Frame);
+        for (int i = 0; i < frames; i++)
             PlayerLoop.Step(Frame);
     }
 
