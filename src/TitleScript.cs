@@ -26,14 +26,12 @@ public class TitleScript : MonoBehaviour
 	void Update ()
     {
         // Slows in proportion to the distance from x = -8, e.g. at x = 17 speed is half of
-        // initSpeed; it stops once speed exceeds -1.
+        // initSpeed; it stops once speed is below 1 either way.
         if(!isStopped && numCrossings > 0 && numCrossings % 3 == 0)
         {
-            float delta = position.x + 8;
+            float delta = Mathf.Abs(position.x + 8);
             speed = initSpeed * (delta/50);
-            // Stop test assumes negative speed; a rightward mover has positive speed and stops at
-            // once on its third crossing.
-            if(speed > -1)
+            if(Mathf.Abs(speed) < 1)
             {
                 speed = 0;
                 isStopped = true;

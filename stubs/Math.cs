@@ -148,6 +148,11 @@ namespace UnityEngine
         public const float Deg2Rad = (float)(Math.PI / 180);
         public const float Rad2Deg = (float)(180 / Math.PI);
 
+        public static float Abs(float f)
+        {
+            return Math.Abs(f);
+        }
+
         public static float Round(float f)
         {
             return (float)Math.Round(f);

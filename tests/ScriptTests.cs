@@ -27,6 +27,12 @@ public class ScriptTests : World
         Host.Wait(60);
         Assert.Equal(0, title.speed);
         Assert.InRange(title.transform.position.x, -8, -3);
+
+        // A rightward mover slows towards the same point from the other side, and stops.
+        TitleScript rightward = Make("Rightward", new Vector3(-20, 0, 5)).AddComponent<TitleScript>();
+        Host.Wait(60);
+        Assert.Equal(0, rightward.speed);
+        Assert.InRange(rightward.transform.position.x, -13, -8);
     }
 
     [Fact]
