@@ -189,7 +189,8 @@ public class CameraScript : MonoBehaviour {
 			Camera.main.transform.rotation = Quaternion.AngleAxis(startRot + (endRot-startRot)*easing(tweenTimer,0,1,4), Vector3.right);
 			if(tweenTimer > 4f)
 			{
-				// Snap to the exact end angle, since the last step can overshoot.
+				// Snap to the exact end view, since the last step can overshoot.
+				Camera.main.transform.position = endPos;
 				Camera.main.transform.rotation = Quaternion.AngleAxis(endRot,Vector3.right);
 				isCamAnimating = false;
 				isAtTop = true;
