@@ -405,7 +405,7 @@ public class MenuScript : MonoBehaviour
         }
 
         // Back key steps out one level: level select to mode select, mode select to main,
-        // otherwise quits.
+        // settings to main, otherwise quits.
         if (Input.GetKeyUp(KeyCode.Escape))
         {
             if (IsLevelSelectActive)
@@ -415,6 +415,10 @@ public class MenuScript : MonoBehaviour
             else if (IsModeSelectActive)
             {
                 HideModeSelect();
+            }
+            else if (IsSettingsScreenActive)
+            {
+                HideSettings();
             }
             else
                 Application.Quit();
